@@ -1,0 +1,29 @@
+using Pipes = System.IO.Pipes;
+
+using DalleRex.Messages;
+using PipeWrapper = DalleRex.CommunicationChannel.PipeWrapper;
+using System.IO.Pipes;
+using PipeStream = DalleRex.CommunicationChannel.PipeStream;
+
+namespace DalleRex
+{
+    /// <summary>
+    /// Raised for each request that arrives over the communication channel.
+    /// </summary>
+    public delegate void RequestReceived(object sender, Request request);
+
+    /// <summary>
+    /// Carries requests in and responses out between client programs and the service.
+    /// </summary>
+    public interface IChannelCommunicationManager
+    {
+        void Initialize();
+
+        void Stop();
+
+        void SendResponse(Response response);
+
+        event RequestReceived RequestReceived;
+
+    }
+}
