@@ -65,7 +65,7 @@ namespace DalleRex
                 PipeOptions.WriteThrough,
                 8192,
                 8192,
-                pipeSecurity
+                Environment.OSVersion.Platform == PlatformID.Win32NT ? pipeSecurity : null
             );
         }
 
@@ -101,9 +101,10 @@ namespace DalleRex
                     byte[] buf = new byte[8192];
 
                     bool active = true;
+                    int size = -1;
                     while (active)
                     {
-                        if (!_requestChannel.IsConnected)
+                        if (!_requestChannel.IsConnected || size == 0)
                         {
                             LogDisconnected();
                             LOG.Info("request channel disconnected, recreating");
@@ -111,7 +112,7 @@ namespace DalleRex
                             continue;
                         }
 
-                        int size = _requestChannel.Read(buf, 0, 8192);
+                        size = _requestChannel.Read(buf, 0, 8192);
                         LOG.Debug("Read {0} bytes", size);
                         if (size > 0)
                         {

@@ -194,7 +194,7 @@ namespace DalleRex
 
         private SafeFileHandle OpenSerialHandle(string devicePath)
         {
-            SafeFileHandle handle = _nativeInteract.OpenLocation(devicePath, FileAccess.ReadWrite, FileShare.None, FileMode.Open, Native.FILE_ATTRIBUTE_NORMAL);
+            SafeFileHandle handle = _nativeInteract.OpenLocation(devicePath, FileAccess.ReadWrite, FileShare.None, FileMode.Open, NativeInteractConstants.FILE_ATTRIBUTE_NORMAL);
             _nativeInteract.SetCommValues(handle, 115000u, 8, Parity.None, StopBits.One, DtrControl.Enable,
                         RtsControl.Disable);
             return handle;

@@ -1,9 +1,7 @@
 using Pipes = System.IO.Pipes;
 
 using DalleRex.Messages;
-using PipeWrapper = DalleRex.CommunicationChannel.PipeWrapper;
 using System.IO.Pipes;
-using PipeStream = DalleRex.CommunicationChannel.PipeStream;
 
 namespace DalleRex
 {
