@@ -92,6 +92,14 @@ namespace DalleRex.Tests
             return new PipeClient();
         }
 
+        /// <summary>What the service's file descriptors point at.</summary>
+        public string OpenFiles()
+        {
+            var output = new StringBuilder();
+            Start("ls", "-l /proc/" + _process.Id + "/fd", output).WaitForExit();
+            return output.ToString();
+        }
+
         public string File(string name, byte[] content)
         {
             string path = Path.Combine(Root, name);
