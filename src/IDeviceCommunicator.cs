@@ -63,7 +63,7 @@ namespace DalleRex
         /// <param name="offset">Offset in bytes to begin writing at.</param>
         /// <param name="count">Number of bytes to write.</param>
         /// <param name="data">Buffer containing the bytes to write.</param>
-        /// <param name="timeout">Number of seconds to wait for the write operation to complete</param>
+        /// <param name="timeout">Number of milliseconds to wait for the write operation to complete</param>
         Task WriteData(string devicePath, int offset, int count, byte[] data, int timeout);
 
         /// <summary>

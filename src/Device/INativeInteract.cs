@@ -125,7 +125,7 @@ namespace DalleRex.Device
         /// <param name="fileHandle">Handle to device.</param>
         /// <param name="buffer">Data buffer.</param>
         /// <param name="bytesToWrite">Number of bytes to write at once.</param>
-        /// <param name="timeout">Seconds to wait for write to complete</param>
+        /// <param name="timeout">Milliseconds to wait for write to complete</param>
         /// <returns>Async task.</returns>
         Task<int> WriteBytes(SafeFileHandle fileHandle, byte[] buffer, int bytesToWrite, int timeout);
 

@@ -25,16 +25,11 @@ namespace DalleRex.Tests
             return bytes;
         }
 
-        private string Image(string name, byte[] content)
-        {
-            return _service.File(name, content);
-        }
-
         [Fact]
         public void ReadRequestGetsTheBytesAtTheOffsetAndLeavesNoHandleOpen()
         {
             byte[] content = Pattern(8192, 1);
-            string image = Image("read.img", content);
+            string image = _service.File("read.img", content);
             using (var client = _service.Connect())
             {
                 var response = client.Ask(new Request
@@ -72,7 +67,7 @@ namespace DalleRex.Tests
         public void WriteRequestWritesItsDataAtTheOffset()
         {
             byte[] content = new byte[4096];
-            string image = Image("write.img", content);
+            string image = _service.File("write.img", content);
             byte[] data = Pattern(700, 2);
             using (var client = _service.Connect())
             {
@@ -104,7 +99,7 @@ namespace DalleRex.Tests
         [Fact]
         public void WriteFromFileRequestWritesTheWholeFile()
         {
-            string image = Image("fromfile.img", new byte[8192]);
+            string image = _service.File("fromfile.img", new byte[8192]);
             byte[] data = Pattern(3000, 3);
             string file = _service.File("data.bin", data);
             using (var client = _service.Connect())
@@ -126,7 +121,7 @@ namespace DalleRex.Tests
         public void TransferRequestAppendsTheDeviceBytesToTheFileWithProgress()
         {
             byte[] content = Pattern(12 * 1024 * 1024, 4);
-            string image = Image("transfer.img", content);
+            string image = _service.File("transfer.img", content);
             string file = _service.File("transfer.out", new byte[] { 1, 2, 3 });
             const int count = 11 * 1024 * 1024;
             using (var client = _service.Connect())
