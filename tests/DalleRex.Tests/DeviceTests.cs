@@ -89,11 +89,7 @@ namespace DalleRex.Tests
             var recorder = ServiceProcess.Start("python3", "recorder.py " + port, output);
             try
             {
-                while (!output.ToString().Contains("recorder on"))
-                {
-                    Assert.False(recorder.HasExited, output.ToString());
-                    System.Threading.Thread.Sleep(50);
-                }
+                ServiceProcess.WaitFor(output, "recorder on");
                 using (var client = _service.Connect())
                 {
                     Func<string, int, byte[]> command = (prefix, max) => client.Ask(new Request

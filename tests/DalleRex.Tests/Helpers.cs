@@ -35,7 +35,7 @@ namespace DalleRex.Tests
 
         public string Output
         {
-            get { lock (_output) return _output.ToString(); }
+            get { return Read(_output); }
         }
 
         public static Process Start(string fileName, string arguments, StringBuilder output, string wmiRoot = null)
@@ -63,23 +63,39 @@ namespace DalleRex.Tests
 
         public void WaitFor(string text, int count = 1)
         {
+            WaitFor(_output, text, count);
+        }
+
+        /// <summary>Waits until what a process wrote holds the text count times.</summary>
+        public static void WaitFor(StringBuilder output, string text, int count = 1)
+        {
             var deadline = DateTime.Now.AddSeconds(20);
-            while (Occurrences(text) < count)
+            while (Occurrences(output, text) < count)
             {
-                Assert.True(DateTime.Now < deadline, "no '" + text + "' in:\n" + Output);
+                Assert.True(DateTime.Now < deadline, "no '" + text + "' in:\n" + Read(output));
                 Thread.Sleep(50);
             }
         }
 
         public int Occurrences(string text)
         {
-            string output = Output;
+            return Occurrences(_output, text);
+        }
+
+        private static int Occurrences(StringBuilder output, string text)
+        {
+            string written = Read(output);
             int found = 0;
-            for (int at = output.IndexOf(text); at >= 0; at = output.IndexOf(text, at + 1))
+            for (int at = written.IndexOf(text); at >= 0; at = written.IndexOf(text, at + 1))
             {
                 found++;
             }
             return found;
+        }
+
+        private static string Read(StringBuilder output)
+        {
+            lock (output) return output.ToString();
         }
 
         /// <summary>
