@@ -194,7 +194,10 @@ namespace DalleRex
                         {
                             response.WriteTo(_responseChannel);
                             LOG.Debug("waiting for pipe drain");
-                            _responseChannel.WaitForPipeDrain();
+                            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                            {
+                                _responseChannel.WaitForPipeDrain();
+                            }
                             LOG.Debug("finished waiting for pipe drain");
                         }
                         catch (Exception e)

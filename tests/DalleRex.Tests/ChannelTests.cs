@@ -16,6 +16,7 @@ namespace DalleRex.Tests
         [Fact]
         public void HelloIsAnsweredWithTheNamesSwapped()
         {
+            int drained = _service.Occurrences("finished waiting for pipe drain");
             using (var client = _service.Connect())
             {
                 var response = client.Ask(new Request
@@ -29,6 +30,8 @@ namespace DalleRex.Tests
                 Assert.Equal(Response.Types.ResponseType.Hello, response.Type);
                 Assert.Equal("client", response.Hello.Name);
                 Assert.Equal("service", response.Hello.SenderName);
+                _service.WaitFor("finished waiting for pipe drain", drained + 1);
+                Assert.DoesNotContain("Failed to write response", _service.Output);
             }
         }
 
