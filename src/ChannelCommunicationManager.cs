@@ -161,7 +161,7 @@ namespace DalleRex
                 }
                 catch (Exception e)
                 {
-                    LOG.Error("Failed to parse request: ", e);
+                    LOG.Error("Failed to parse request: {0}", e);
                 }
             });
         }

@@ -148,6 +148,11 @@ namespace DalleRex
                 {
                     ReadResult readResult = await _nativeInteract.ReadBytes(handle, 1);
 
+                    if (readResult.ReadCount <= 0)
+                    {
+                        throw new DeviceException("Failed to read from the recorder");
+                    }
+
                     finalResponse[count] = readResult.Data[0];
 
                     if (count == 0 && prefixByte != readResult.Data[0])
@@ -195,7 +200,7 @@ namespace DalleRex
         private SafeFileHandle OpenSerialHandle(string devicePath)
         {
             SafeFileHandle handle = _nativeInteract.OpenLocation(devicePath, FileAccess.ReadWrite, FileShare.None, FileMode.Open, NativeInteractConstants.FILE_ATTRIBUTE_NORMAL);
-            _nativeInteract.SetCommValues(handle, 115000u, 8, Parity.None, StopBits.One, DtrControl.Enable,
+            _nativeInteract.SetCommValues(handle, 115200u, 8, Parity.None, StopBits.One, DtrControl.Enable,
                         RtsControl.Disable);
             return handle;
 

@@ -39,7 +39,7 @@ namespace DalleRex
             }
             catch (Exception e)
             {
-                LOG.Error("Failed to listen for disks: ", e);
+                LOG.Error("Failed to listen for disks: {0}", e);
             }
         }
 
@@ -82,7 +82,7 @@ namespace DalleRex
             }
             catch (Exception guh)
             {
-                LOG.Error("Device event exception: ", guh);
+                LOG.Error("Device event exception: {0}", guh);
             }
         }
 
@@ -91,14 +91,16 @@ namespace DalleRex
             LOG.Info("entered QueryForExistingDevices");
             var scope = new ManagementScope(@"root\CIMV2") {Options = {EnablePrivileges = true}};
             var query = new ObjectQuery("SELECT * FROM Win32_DiskDrive");
-            var searcher = new ManagementObjectSearcher(scope, query);
-            var collection = searcher.Get();
-            LOG.Debug("Queried for disks, resulting count: {0}", collection.Count);
-            foreach (var device in collection)
+            using (var searcher = new ManagementObjectSearcher(scope, query))
+            using (var collection = searcher.Get())
             {
-                var info = GetDeviceFromManagementObject(device);
-                LOG.Debug("found device: {0}, firing arrival event", info);
-                DeviceArrived?.Invoke(this, info);
+                LOG.Debug("Queried for disks, resulting count: {0}", collection.Count);
+                foreach (var device in collection)
+                {
+                    var info = GetDeviceFromManagementObject(device);
+                    LOG.Debug("found device: {0}, firing arrival event", info);
+                    DeviceArrived?.Invoke(this, info);
+                }
             }
             LOG.Debug("Finished querying for existing devices");
         }
@@ -108,17 +110,19 @@ namespace DalleRex
             LOG.Info("Entered QueryForSerialPorts");
             var scope = new ManagementScope(@"root\CIMV2") { Options = { EnablePrivileges = true } };
             var query = new ObjectQuery("SELECT * FROM Win32_SerialPort");
-            var searcher = new ManagementObjectSearcher(scope, query);
-            var collection = searcher.Get();
-            LOG.Debug("Queried for ports, resulting count: {0}", collection.Count);
-            var result = new List<string>();
-            foreach(var port in collection)
+            using (var searcher = new ManagementObjectSearcher(scope, query))
+            using (var collection = searcher.Get())
             {
-                var id = port.Properties["DeviceID"].Value as string;
-                result.Add(id);
-            }
+                LOG.Debug("Queried for ports, resulting count: {0}", collection.Count);
+                var result = new List<string>();
+                foreach(var port in collection)
+                {
+                    var id = port.Properties["DeviceID"].Value as string;
+                    result.Add(id);
+                }
 
-            return result;
+                return result;
+            }
         }
 
         private DeviceInfo GetDeviceFromManagementObject(ManagementBaseObject mbo)

@@ -161,7 +161,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>
+    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>, IDisposable
     {
         private readonly List<ManagementBaseObject> _objects;
 
@@ -184,9 +184,14 @@ namespace System.Management
         {
             return GetEnumerator();
         }
+
+        public void Dispose()
+        {
+            _objects.Clear();
+        }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly ObjectQuery _query;
 
@@ -200,6 +205,11 @@ namespace System.Management
             string className = _query.ClassName;
             return new ManagementObjectCollection(
                 ManagementBaseObject.ListEntries(className).Select(e => ManagementBaseObject.ForEntry(className, e)));
+        }
+
+        // Holds no handle: each Get lists the folder anew.
+        public void Dispose()
+        {
         }
     }
 

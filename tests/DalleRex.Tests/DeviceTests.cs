@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using DalleRex.Messages;
 using Google.Protobuf;
 using Xunit;
@@ -109,11 +110,32 @@ namespace DalleRex.Tests
                     Assert.Equal("#VER\r", Encoding.ASCII.GetString(command("#", 64)));
                     Assert.Equal("#VE", Encoding.ASCII.GetString(command("#", 3)));
                     Assert.Empty(command("@", 64));
+
+                    // The recorder goes away before the delimiter comes: the command fails.
+                    client.Send(new Request
+                    {
+                        Id = 24,
+                        Type = Request.Types.RequestType.SerialCommandRequest,
+                        SerialCommandRequest = new SerialCommandRequest
+                        {
+                            PhysicalPath = port,
+                            Command = ByteString.CopyFromUtf8("#VE"),
+                            ExpectedPrefix = "#",
+                            ResponseDelimiter = "\r",
+                            MaxResponseSize = 64
+                        }
+                    });
+                    Thread.Sleep(1000);
+                    recorder.Kill();
+                    Assert.Equal(Response.Types.ResponseType.ErrorResponse, client.Receive().Type);
                 }
             }
             finally
             {
-                recorder.Kill();
+                if (!recorder.HasExited)
+                {
+                    recorder.Kill();
+                }
             }
         }
     }
