@@ -93,38 +93,28 @@ namespace DalleRex.Tests
                 ServiceProcess.WaitFor(output, "recorder on");
                 using (var client = _service.Connect())
                 {
-                    Func<string, int, byte[]> command = (prefix, max) => client.Ask(new Request
+                    Func<string, string, int, Request> request = (text, prefix, max) => new Request
                     {
                         Id = 23,
                         Type = Request.Types.RequestType.SerialCommandRequest,
                         SerialCommandRequest = new SerialCommandRequest
                         {
                             PhysicalPath = port,
-                            Command = ByteString.CopyFromUtf8("#VER\r"),
+                            Command = ByteString.CopyFromUtf8(text),
                             ExpectedPrefix = prefix,
                             ResponseDelimiter = "\r",
                             MaxResponseSize = max
                         }
-                    }).SerialCommandResponse.Data.ToByteArray();
+                    };
+                    Func<string, int, byte[]> command = (prefix, max) =>
+                        client.Ask(request("#VER\r", prefix, max)).SerialCommandResponse.Data.ToByteArray();
 
                     Assert.Equal("#VER\r", Encoding.ASCII.GetString(command("#", 64)));
                     Assert.Equal("#VE", Encoding.ASCII.GetString(command("#", 3)));
                     Assert.Empty(command("@", 64));
 
                     // The recorder goes away before the delimiter comes: the command fails.
-                    client.Send(new Request
-                    {
-                        Id = 24,
-                        Type = Request.Types.RequestType.SerialCommandRequest,
-                        SerialCommandRequest = new SerialCommandRequest
-                        {
-                            PhysicalPath = port,
-                            Command = ByteString.CopyFromUtf8("#VE"),
-                            ExpectedPrefix = "#",
-                            ResponseDelimiter = "\r",
-                            MaxResponseSize = 64
-                        }
-                    });
+                    client.Send(request("#VE", "#", 64));
                     Thread.Sleep(1000);
                     recorder.Kill();
                     Assert.Equal(Response.Types.ResponseType.ErrorResponse, client.Receive().Type);
