@@ -98,13 +98,14 @@ namespace DalleRex
                     LogConnected();
                     LOG.Info("request channel connected");
 
-                    byte[] buf = new byte[8192];
+                    // Each request comes preceded by its length as a varint (protobuf's delimited form).
+                    CodedInputStream input = new CodedInputStream(_requestChannel, true);
 
                     bool active = true;
                     int size = -1;
                     while (active)
                     {
-                        if (!_requestChannel.IsConnected || size == 0)
+                        if (!_requestChannel.IsConnected || input.IsAtEnd)
                         {
                             LogDisconnected();
                             LOG.Info("request channel disconnected, recreating");
@@ -112,13 +113,12 @@ namespace DalleRex
                             continue;
                         }
 
-                        size = _requestChannel.Read(buf, 0, 8192);
+                        byte[] actual = input.ReadBytes().ToByteArray();
+                        size = actual.Length;
                         LOG.Debug("Read {0} bytes", size);
                         if (size > 0)
                         {
                             LOG.Debug("received a real message");
-                            byte[] actual = new byte[size];
-                            Buffer.BlockCopy(buf, 0, actual, 0, size);
 
                             NotifyRequestReceived(actual, size);
                             

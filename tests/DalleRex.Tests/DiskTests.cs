@@ -66,7 +66,7 @@ namespace DalleRex.Tests
         [Fact]
         public void WriteRequestWritesItsDataAtTheOffset()
         {
-            byte[] content = new byte[4096];
+            byte[] content = new byte[16384];
             string image = _service.File("write.img", content);
             byte[] data = Pattern(700, 2);
             using (var client = _service.Connect())
@@ -84,15 +84,26 @@ namespace DalleRex.Tests
                 Assert.Equal(data, written.Skip(512).Take(700));
                 Assert.All(written.Take(512).Concat(written.Skip(1212)), b => Assert.Equal(0, b));
 
-                var empty = client.Ask(new Request
+                // A request larger than a pipe buffer, and one sent right behind it, are each read whole.
+                byte[] large = Pattern(10000, 5);
+                client.Send(new Request
+                {
+                    Id = 17,
+                    Type = Request.Types.RequestType.WriteRequest,
+                    WriteRequest = new WriteRequest { PhysicalPath = image, Offset = 4096, Count = 10000, Data = ByteString.CopyFrom(large) }
+                });
+                client.Send(new Request
                 {
                     Id = 14,
                     Type = Request.Types.RequestType.WriteRequest,
                     WriteRequest = new WriteRequest { PhysicalPath = image, Offset = 0, Count = 10 }
                 });
+                var answers = new[] { client.Receive(), client.Receive() }.ToDictionary(r => r.Id);
 
-                Assert.Equal(Response.Types.ResponseType.ErrorResponse, empty.Type);
-                Assert.Equal("data is null", empty.ErrorResponse.Message);
+                Assert.Equal(10000, answers[17].WriteResponse.Count);
+                Assert.Equal(large, File.ReadAllBytes(image).Skip(4096).Take(10000));
+                Assert.Equal(Response.Types.ResponseType.ErrorResponse, answers[14].Type);
+                Assert.Equal("data is null", answers[14].ErrorResponse.Message);
             }
         }
 

@@ -144,7 +144,7 @@ namespace DalleRex.Tests
         }
     }
 
-    /// <summary>A client program: one Request a write, one Response a message back.</summary>
+    /// <summary>A client program: each Request preceded by its length, one Response a message back.</summary>
     public class PipeClient : IDisposable
     {
         private readonly NamedPipeClientStream _requests = new NamedPipeClientStream(".", "LANRANIXDeviceRequestChannel", PipeDirection.InOut);
@@ -160,7 +160,7 @@ namespace DalleRex.Tests
 
         public void Send(Request request)
         {
-            request.WriteTo(_requests);
+            request.WriteDelimitedTo(_requests);
             _requests.Flush();
         }
 
