@@ -27,11 +27,11 @@ namespace DalleRex.Tests
         [Fact]
         public void QueryForExistingDevicesIsAnsweredThenEachDiskArrives()
         {
-            int seen = _service.Occurrences("Device was plugged in");
+            int dropped = _service.Occurrences("Response channel not connected, dropping response");
             string first = Entry("Win32_DiskDrive", "first.img");
             string second = Entry("Win32_DiskDrive", "second.img");
-            // Their arrival is seen while no client listens, so that only the query reports them.
-            _service.WaitFor("Device was plugged in", seen + 2);
+            // Their arrival is dropped while no client listens, so that only the query reports them.
+            _service.WaitFor("Response channel not connected, dropping response", dropped + 2);
             using (var client = _service.Connect())
             {
                 client.Send(new Request { Id = 21, Type = Request.Types.RequestType.QueryForExistingDevices });
