@@ -102,7 +102,6 @@ namespace DalleRex
                     CodedInputStream input = new CodedInputStream(_requestChannel, true);
 
                     bool active = true;
-                    int size = -1;
                     while (active)
                     {
                         if (!_requestChannel.IsConnected || input.IsAtEnd)
@@ -114,7 +113,7 @@ namespace DalleRex
                         }
 
                         byte[] actual = input.ReadBytes().ToByteArray();
-                        size = actual.Length;
+                        int size = actual.Length;
                         LOG.Debug("Read {0} bytes", size);
                         if (size > 0)
                         {
