@@ -321,7 +321,8 @@ namespace DalleRex
         protected SafeFileHandle OpenHandleAndSeek(string devicePath, int offset, FileAccess access)
         {
             // write-through, no buffering, normal attribute
-            SafeFileHandle fileHandle = _nativeInteract.OpenLocation(devicePath, access, FileShare.None, FileMode.Open, 0xA0000080);
+            SafeFileHandle fileHandle = _nativeInteract.OpenLocation(devicePath, access, FileShare.None, FileMode.Open,
+                NativeInteractConstants.FILE_FLAG_WRITE_THROUGH | NativeInteractConstants.FILE_FLAG_NO_BUFFERING | NativeInteractConstants.FILE_ATTRIBUTE_NORMAL);
             _nativeInteract.SeekBytePosition(fileHandle, offset, SeekOrigin.Begin);
             return fileHandle;
         }

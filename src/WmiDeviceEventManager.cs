@@ -80,9 +80,9 @@ namespace DalleRex
                 LOG.Info("Finished DiskEventAction");
 
             }
-            catch (Exception guh)
+            catch (Exception ex)
             {
-                LOG.Error("Device event exception: {0}", guh);
+                LOG.Error("Device event exception: {0}", ex);
             }
         }
 
